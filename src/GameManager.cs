@@ -42,8 +42,8 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // A timeScale of 0 freezes deltaTime-based movement and WaitForSeconds. Only Continuar
-            // sets it back to 1.
+            // A timeScale of 0 freezes deltaTime-based movement and WaitForSeconds. Continuar and
+            // Reiniciar set it back to 1.
             Time.timeScale = 0;
             PausaMenu.SetActive(true);
         }
@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.F))
         {
-            Debug.Log("he pulsado la E");
+            Debug.Log("he pulsado la F");
             if (puerta.puertaAbierta == true)
             {
                 puerta.nivelNum++;
@@ -142,7 +142,9 @@ public class GameManager : MonoBehaviour
 
     public void Reiniciar()
     {
-        // Reloads the current scene by build index. The static People value survives the reload.
+        // Reloads the current scene by build index, with time running again. The static People
+        // value survives the reload.
+        Time.timeScale = 1;
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
     }
 

@@ -47,7 +47,7 @@ public class SeguirObjeto : MonoBehaviour
             }
             else
             {
-                Invoke("greddy", animator.GetCurrentAnimatorStateInfo(0).length);
+                Invoke("g", animator.GetCurrentAnimatorStateInfo(0).length);
             }
    
             Vector3 direccion = P.position  - transform.position;

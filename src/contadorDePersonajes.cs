@@ -30,15 +30,15 @@ public class contadorDePersonajes : MonoBehaviour
     {
         if (other.CompareTag("Player") || other.CompareTag("zombie"))
         {
-            // The check runs before the increment, so the door opens on the entry made while 10
-            // are already inside, which is the 11th. Nothing here closes the door again.
+            // The entry is counted first, so the door opens when the count reaches 10. Nothing here
+            // closes the door again.
+            cantidadDePersonajes++;
             if (cantidadDePersonajes >= 10)
             {
                 puerta.SetActive(false);
                 mensaje.SetActive(true);
                 puertaAbierta = true;
             }
-            cantidadDePersonajes++;
             ActualizarTextoContador();
         }
 

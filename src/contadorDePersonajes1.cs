@@ -26,14 +26,14 @@ public class contadorDePersonajes1 : MonoBehaviour
     {
         if (other.CompareTag("Player") || other.CompareTag("zombie"))
         {
-            // The check runs before the increment, so camion goes away on the 26th entry. Nothing
+            // The entry is counted first, so camion goes away when the count reaches 25. Nothing
             // here reactivates it.
+            cantidadDePersonajes++;
             if (cantidadDePersonajes >= 25)
             {
                 camion.SetActive(false);
                 camionAporreado = true;
             }
-            cantidadDePersonajes++;
             ActualizarTextoContador();
         }
 

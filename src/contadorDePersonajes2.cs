@@ -29,15 +29,15 @@ public class contadorDePersonajes2 : MonoBehaviour
     {
         if (other.CompareTag("Player") || other.CompareTag("zombie"))
         {
-            // The check runs before the increment, so the door opens on the entry made while 40
-            // are already inside, which is the 41st. Nothing here closes the door again.
+            // The entry is counted first, so the door opens when the count reaches 40. Nothing here
+            // closes the door again.
+            cantidadDePersonajes++;
             if (cantidadDePersonajes >= 40)
             {
                 puerta.SetActive(false);
                 mensaje.SetActive(true);
                 puertaAbierta = true;
             }
-            cantidadDePersonajes++;
             ActualizarTextoContador();
         }
 
