@@ -88,7 +88,7 @@ static class Ejemplo
         jugador.AddComponent<SphereCollider>();
         Objeto("Camara", 0f, -5f).AddComponent<camera>().jugador = jugador.transform;
 
-        var puerta = Zona<contadorDePersonajes>("Puerta10", 20f);
+        var puerta = Zona<contadorDePersonajes>("Puerta10", 0f, 20f);
         puerta.textoContador = Texto<TextMeshPro>("Contador10", "");
         puerta.puerta = Objeto("Puerta", 0f, 23f);
         puerta.mensaje = Texto<TextMeshPro>("Mensaje", "Puerta abierta: E, nivel 2; F, créditos").gameObject;
@@ -119,7 +119,7 @@ static class Ejemplo
         }
 
         var huidizo = Objeto("Huidizo", 3f, 7f).AddComponent<huida>();
-        huidizo.deteccion = Zona<deteccionPerseguir>("ZonaHuidizo", 7f, 3f, 3f);
+        huidizo.deteccion = Zona<deteccionPerseguir>("ZonaHuidizo", 3f, 7f);
         huidizo.rutaHuida = Objeto("RutaHuida", 0f, 0f).AddComponent<rutas>();
         huidizo.rutaHuida.waypoints = new[] { Objeto("Huida0", 8f, 7f).transform, Objeto("Huida1", 8f, 14f).transform, Objeto("Huida2", 4f, 14f).transform };
 
@@ -130,7 +130,7 @@ static class Ejemplo
         spawner.spawnLocations = new[] { Objeto("Aparicion0", -3f, 0f).transform, Objeto("Aparicion1", 3f, 0f).transform };
 
         // The vehicle crosses the street at z 14, back and forth.
-        var coche = Zona<conduccion>("Coche", 14f, -8f, 1f);
+        var coche = Zona<conduccion>("Coche", -8f, 14f, 1f);
         coche.puntosDeDestino = new[] { -8f, -3f, 3f, 8f }.Select((x, i) => Objeto("Destino" + i, x, 14f).transform).ToArray();
         coche.spawnManager = spawner;
 
@@ -142,10 +142,10 @@ static class Ejemplo
 
         if (numero == 2)
         {
-            var camion = Zona<contadorDePersonajes1>("Puerta25", 30f);
+            var camion = Zona<contadorDePersonajes1>("Puerta25", 0f, 30f);
             camion.textoContador = Texto<TextMeshPro>("Contador25", "");
             camion.camion = Objeto("Camion", 0f, 33f);
-            var puerta40 = Zona<contadorDePersonajes2>("Puerta40", 40f);
+            var puerta40 = Zona<contadorDePersonajes2>("Puerta40", 0f, 40f);
             puerta40.textoContador = Texto<TextMeshPro>("Contador40", "");
             puerta40.puerta = Objeto("Puerta", 0f, 43f);
             puerta40.mensaje = Texto<TextMeshPro>("Mensaje40", "Puerta abierta").gameObject;
@@ -160,7 +160,7 @@ static class Ejemplo
     }
 
     /// <summary>A trigger sphere with the given script.</summary>
-    static T Zona<T>(string nombre, float z, float x = 0f, float radio = 3f) where T : MonoBehaviour, new()
+    static T Zona<T>(string nombre, float x, float z, float radio = 3f) where T : MonoBehaviour, new()
     {
         GameObject zona = Objeto(nombre, x, z);
         zona.AddComponent<SphereCollider>().radius = radio;
