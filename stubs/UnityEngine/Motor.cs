@@ -54,7 +54,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
 
             foreach (MonoBehaviour b in Conductas())
-                if (!b.iniciado && b.enabled)
+                if (!b.iniciado && b.enabled && b.gameObject.activeSelf)
                 {
                     b.iniciado = true;
                     Llamar(b, "Start");
