@@ -37,7 +37,7 @@ public class CambioColor : MonoBehaviour
 
     private void CambiarElPersonaje()
     {
-        if (nuevoPersonaje != null)
+        if (nuevoPersonaje != null && nuevoPersonaje.Count > 0)
         {
 
             // The int overload of Random.Range excludes the upper bound, so num is always a valid
@@ -46,13 +46,13 @@ public class CambioColor : MonoBehaviour
             People++;
             myCollider.enabled = false;
             
-            nuevoPersonaje[num].SetActive(true);
             Instantiate(nuevoPersonaje[num], nuevoPersonaje[num].transform.position, Quaternion.identity);
+            nuevoPersonaje[num].SetActive(true);
             nuevoPersonaje[num].transform.position = transform.position;
             nuevoPersonaje[num].transform.rotation = transform.rotation;
         }
 
-        // The bystander is hidden on every path, including when the list is null.
+        // The bystander is hidden on every path, including when the list is null or empty.
         gameObject.SetActive(false);
     }
 }

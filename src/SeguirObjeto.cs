@@ -43,9 +43,10 @@ public class SeguirObjeto : MonoBehaviour
                 Debug.Log("El objeto se está moviendo");
                 animator.SetBool("inicio", true);
 
-                Invoke("inicio", animator.GetCurrentAnimatorStateInfo(0).length);
+                if (!IsInvoking("inicio"))
+                    Invoke("inicio", animator.GetCurrentAnimatorStateInfo(0).length);
             }
-            else
+            else if (!IsInvoking("g"))
             {
                 Invoke("g", animator.GetCurrentAnimatorStateInfo(0).length);
             }

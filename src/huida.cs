@@ -25,7 +25,7 @@ public class huida : MonoBehaviour
         if (indiceWaypointActual < rutaHuida.waypoints.Length)
         {
             Vector3 direccion = (rutaHuida.waypoints[indiceWaypointActual].position - transform.position).normalized;
-            transform.Translate(direccion * velocidad * Time.deltaTime);
+            transform.Translate(direccion * velocidad * Time.deltaTime, Space.World);
 
             // The waypoint counts as reached within 0.1 units.
             if (Vector3.Distance(transform.position, rutaHuida.waypoints[indiceWaypointActual].position) < 0.1f)

@@ -24,11 +24,12 @@ public class movement : MonoBehaviour
         {
             animator.SetBool("inicio", true);
 
-            // Invoke runs by method name and queues a new delayed call every frame. The delay is
-            // the length of the current state.
-            Invoke("inicio", animator.GetCurrentAnimatorStateInfo(0).length);
+            // Invoke runs by method name, one delayed call at a time. The delay is the length of
+            // the current state.
+            if (!IsInvoking("inicio"))
+                Invoke("inicio", animator.GetCurrentAnimatorStateInfo(0).length);
         }
-        else
+        else if (animator.GetBool("g") && !IsInvoking("g"))
         {
             
             Invoke("g", animator.GetCurrentAnimatorStateInfo(0).length);

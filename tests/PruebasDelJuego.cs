@@ -58,7 +58,8 @@ public class PruebasDelJuego
     public void MovementAvanzaAVelocidadSinGanarEnDiagonalYGiraHaciaSuRumbo()
     {
         GameObject jugador = Objeto(0f, 0f, "Player");
-        jugador.AddComponent<Animator>();
+        Animator animator = jugador.AddComponent<Animator>();
+        animator.duracionEstado = 0.5f;
         jugador.AddComponent<movement>();
         Input.mantenidas.UnionWith(new[] { KeyCode.W, KeyCode.D });
         Fotogramas(60);
@@ -66,6 +67,13 @@ public class PruebasDelJuego
         Assert.Equal(posicion.x, posicion.z, 0.001f);
         Assert.Equal(5f, posicion.magnitude, 0.01f);
         Assert.Equal(45f, jugador.transform.rotation.eulerAngles.y, 0.1f);
+        // One delayed call at a time, and the flags settle once the player stands still.
+        Assert.Single(Motor.invocaciones);
+        Assert.True(animator.GetBool("g"));
+        Input.mantenidas.Clear();
+        Fotogramas(120);
+        Assert.Empty(Motor.invocaciones);
+        Assert.False(animator.GetBool("g") || animator.GetBool("final"));
     }
 
     [Fact]
@@ -92,8 +100,7 @@ public class PruebasDelJuego
         Assert.False(transeunte.activeSelf);
         Assert.True(seguidor.activeSelf);
         Assert.Equal(new Vector3(0f, 0f, 3f), seguidor.transform.position);
-        GameObject copia = GameObject.FindGameObjectsWithTag("zombie").Single(o => o != seguidor);
-        Assert.Equal(new Vector3(5f, 0f, 5f), copia.transform.position);
+        Assert.Same(seguidor, Assert.Single(GameObject.FindGameObjectsWithTag("zombie")));
 
         jugador.transform.position = new Vector3(0f, 0f, -5f);
         Fotogramas();
@@ -110,10 +117,11 @@ public class PruebasDelJuego
         System.Console.SetOut(salida);
         GameObject jugador = Objeto(0f, 5f, "Player");
         GameObject seguidor = Objeto(0f, 0f, "zombie");
-        seguidor.AddComponent<Animator>();
+        seguidor.AddComponent<Animator>().duracionEstado = 0.5f;
         seguidor.AddComponent<Rigidbody>();
         seguidor.AddComponent<SeguirObjeto>();
         Fotogramas(600);
+        Assert.Single(Motor.invocaciones);
         System.Console.SetOut(consola);
         Assert.Equal(1f, Vector3.Distance(seguidor.transform.position, jugador.transform.position), 0.01f);
         Assert.DoesNotContain("Error", salida.ToString());
@@ -126,6 +134,7 @@ public class PruebasDelJuego
         var ruta = Objeto(0f, 0f).AddComponent<rutas>();
         ruta.waypoints = new[] { Objeto(2f, 0f).transform, Objeto(2f, 2f).transform, Objeto(0f, 2f).transform };
         var huidizo = Objeto(0f, 0f).AddComponent<huida>();
+        huidizo.transform.rotation = Quaternion.LookRotation(new Vector3(1f, 0f, 0f));
         huidizo.deteccion = deteccion;
         huidizo.rutaHuida = ruta;
         GameObject perseguidor = ConCollider(0f, 5f, "zombie");

@@ -18,7 +18,8 @@ namespace UnityEngine
         internal static (string nombre, Action construir)[] escenas = { };
         internal static int activa, pendiente = -1;
         internal static readonly List<GameObject> destruidos = new List<GameObject>();
-        internal static readonly List<(MonoBehaviour duenio, string metodo, float hora)> invocaciones = new List<(MonoBehaviour, string, float)>();
+        /// <summary>The Invoke calls still to run.</summary>
+        public static readonly List<(MonoBehaviour duenio, string metodo, float hora)> invocaciones = new List<(MonoBehaviour, string, float)>();
         static readonly List<Rutina> rutinas = new List<Rutina>();
         static HashSet<(SphereCollider, SphereCollider)> pares = new HashSet<(SphereCollider, SphereCollider)>();
         static int fotograma;

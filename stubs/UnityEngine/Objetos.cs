@@ -84,6 +84,7 @@ namespace UnityEngine
         /// <summary>Runs the routine at once up to its first yield; the frame loop resumes it.</summary>
         public void StartCoroutine(IEnumerator routine) => Motor.Arrancar(this, routine);
         public void Invoke(string methodName, float time) => Motor.invocaciones.Add((this, methodName, Time.time + time));
+        public bool IsInvoking(string methodName) => Motor.invocaciones.Any(i => i.duenio == this && i.metodo == methodName);
 
         internal override Component Copiar(GameObject duenio)
         {
@@ -130,6 +131,7 @@ namespace UnityEngine
         Dictionary<string, bool> parametros = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) => parametros[name] = value;
+        public bool GetBool(string name) => parametros.TryGetValue(name, out bool valor) && valor;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { length = duracionEstado };
 
         internal override Component Copiar(GameObject duenio)
