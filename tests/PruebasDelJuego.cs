@@ -121,8 +121,8 @@ public class PruebasDelJuego
         seguidor.AddComponent<Rigidbody>();
         seguidor.AddComponent<SeguirObjeto>();
         Fotogramas(600);
-        Assert.Single(Motor.invocaciones);
         System.Console.SetOut(consola);
+        Assert.Single(Motor.invocaciones);
         Assert.Equal(1f, Vector3.Distance(seguidor.transform.position, jugador.transform.position), 0.01f);
         Assert.DoesNotContain("Error", salida.ToString());
     }
