@@ -13,8 +13,8 @@ public class camera : MonoBehaviour
         {
             // The Lerp factor is suavidad * deltaTime. At 5 and 60 fps, each frame closes about 8%
             // of the gap.
-            Vector3 numerin = jugador.position + offset;
-            transform.position = Vector3.Lerp(transform.position, numerin, suavidad * Time.deltaTime);
+            Vector3 posicionObjetivo = jugador.position + offset;
+            transform.position = Vector3.Lerp(transform.position, posicionObjetivo, suavidad * Time.deltaTime);
         }
     }
 }
