@@ -43,9 +43,9 @@ public class spawnInfinite : MonoBehaviour
             // and 2 are destroyed. A result of 0 or less destroys none.
             contador -= 5;
 
-            int spawnCount = Mathf.Min(5, contador);
+            int destroyCount = Mathf.Min(5, contador);
 
-            for (int i = 0; i < spawnCount; i++)
+            for (int i = 0; i < destroyCount; i++)
             {
                 DestroyRandomObject();
             }
